@@ -1,0 +1,173 @@
+using System.Collections.Generic;
+using System.Xml;
+using Syncfusion.DocIO.DLS.XML;
+using Syncfusion.DocIO.DLS.Convertors;
+namespace Syncfusion.DocIO.DLS
+{
+    internal partial class HTMLConverterImpl
+    {
+        #region Methods
+
+        /// <summary>
+        /// Appends the paragraphs, tables and lists of the xhtml to the body, with the rules of
+        /// its style sheets as document styles and formats.
+        /// </summary>
+        /// <exception cref="XmlException">The xhtml is not well formed.</exception>
+        public void AppendToBody(BodyItemCollection bodyItems, string xhtml)
+        {
+            Init();
+            try
+            {
+                m_bodyItems = bodyItems;
+                m_currParagraph = null;
+                m_userStyle = null;
+                m_userCharacterStyle = null;
+                m_bIsInDiv = false;
+                m_xmlDoc = new XmlDocument();
+                // White space between inline elements is text of the document.
+                m_xmlDoc.PreserveWhitespace = true;
+                m_xmlDoc.LoadXml(xhtml);
+                rootNode = new HtmlNode(m_xmlDoc.DocumentElement, null);
+                m_styleStack.Push(new TextFormat());
+                TraverseNode(rootNode);
+            }
+            finally
+            {
+                Close();
+            }
+        }
+
+        private void TraverseChildNodes(HtmlNode node)
+        {
+            foreach (HtmlNode childNode in node.Nodes)
+            {
+                TraverseNode(childNode);
+            }
+        }
+
+        /// <summary>
+        /// Imports one node. The styles that an element's css rules choose do not outlive it.
+        /// </summary>
+        private void TraverseNode(HtmlNode node)
+        {
+            HtmlTextNode textNode = node as HtmlTextNode;
+            if (textNode != null)
+            {
+                AppendText(textNode.Text);
+                return;
+            }
+            IWParagraphStyle userStyle = m_userStyle;
+            IWCharacterStyle userCharacterStyle = m_userCharacterStyle;
+            string tagName = node.HTMLTag.TagName;
+            switch (tagName)
+            {
+                case "style":
+                    ParseCssStyle(node);
+                    break;
+                case "p":
+                case "h1":
+                case "h2":
+                case "h3":
+                case "h4":
+                case "h5":
+                case "h6":
+                    ParseParagraph(node);
+                    break;
+                case "span":
+                    PushTextFormat(node, null, null, null);
+                    TraverseChildNodes(node);
+                    m_styleStack.Pop();
+                    break;
+                case "div":
+                    ParseDiv(node);
+                    break;
+                case "br":
+                    if (m_currParagraph == null)
+                        m_currParagraph = m_bodyItems.AddParagraph();
+                    m_currParagraph.AppendBreak();
+                    break;
+                default:
+                    TraverseChildNodes(node);
+                    break;
+            }
+            m_userStyle = userStyle;
+            m_userCharacterStyle = userCharacterStyle;
+        }
+
+        /// <summary>
+        /// Pushes the text format of the element's content, inherited from the current one, with
+        /// the element's css rules applied.
+        /// </summary>
+        private TextFormat PushTextFormat(HtmlNode node, RowFormat rowFormat, SpanHelper spanHelper, CellFormat cellFormat)
+        {
+            TextFormat textFormat = CurrentFormat.Clone();
+            m_styleStack.Push(textFormat);
+            m_userStyle = null;
+            ApplyCssSelectorStyles(node, textFormat, rowFormat, spanHelper, cellFormat);
+            return textFormat;
+        }
+
+        private void ParseParagraph(HtmlNode node)
+        {
+            string tagName = node.HTMLTag.TagName;
+            m_currParagraph = m_bodyItems.AddParagraph();
+            if (HtmlConstants.IsHeadingTag(tagName))
+                m_currParagraph.ApplyStyle(BuiltinStyle.Heading1 + (tagName[1] - '1'), false);
+            TextFormat textFormat = PushTextFormat(node, null, null, null);
+            if (m_userStyle != null)
+                m_currParagraph.ApplyStyle(m_userStyle.Name);
+            foreach (KeyValuePair<int, object> property in textFormat.m_propertiesHash)
+            {
+                ApplyParagraphProperty(m_currParagraph.ParagraphFormat, (CSSStyleItem.TextFormatKey)property.Key, property.Value);
+            }
+            TraverseChildNodes(node);
+            m_styleStack.Pop();
+            m_currParagraph = null;
+        }
+
+        /// <summary>
+        /// Imports a div. Its rules become the div format, whose margins the paragraphs styled
+        /// by css inside it add to their own.
+        /// </summary>
+        private void ParseDiv(HtmlNode node)
+        {
+            TextFormat outerDivFormat = currDivFormat;
+            bool isInDiv = m_bIsInDiv;
+            m_currParagraph = null;
+            currDivFormat = PushTextFormat(node, null, null, null);
+            m_bIsInDiv = true;
+            TraverseChildNodes(node);
+            m_styleStack.Pop();
+            currDivFormat = outerDivFormat;
+            m_bIsInDiv = isInDiv;
+            m_currParagraph = null;
+        }
+
+        /// <summary>
+        /// Appends the text to the current paragraph with the current format's character
+        /// properties. White space alone outside a paragraph adds nothing; other text there starts
+        /// a paragraph.
+        /// </summary>
+        private void AppendText(string text)
+        {
+            text = m_removeSpaces.Replace(text, " ");
+            if (m_currParagraph == null)
+            {
+                if (text.Trim().Length == 0)
+                    return;
+                m_currParagraph = m_bodyItems.AddParagraph();
+            }
+            text = RemoveWhiteSpacesAtParagraphBegin(text, m_currParagraph);
+            if (text.Length == 0)
+                return;
+            WTextRange textRange = m_currParagraph.AppendText(text);
+            foreach (KeyValuePair<int, object> property in CurrentFormat.m_propertiesHash)
+            {
+                ApplyCharacterProperty(textRange.CharacterFormat, property.Key, property.Value);
+            }
+            textRange.CharacterStyle = m_userCharacterStyle;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,152 @@
+using System.Drawing;
+using System.Xml;
+using Syncfusion.DocIO.DLS;
+using Xunit;
+
+namespace DocumentLibrary.Tests
+{
+    public class HtmlImportTests
+    {
+        private static WordDocument Import(string css, string body)
+        {
+            WordDocument document = new WordDocument();
+            IHtmlConverter converter = new HTMLConverterImpl();
+            converter.AppendToBody(document.Body, "<html><head><style>" + css + "</style></head><body>" + body + "</body></html>");
+            return document;
+        }
+
+        private static WParagraph Paragraph(BodyItemCollection body, int index)
+        {
+            return (WParagraph)body[index];
+        }
+
+        private static WTextRange TextRange(WParagraph paragraph, int index)
+        {
+            return (WTextRange)paragraph.ChildEntities[index];
+        }
+
+        [Fact]
+        public void ClassRuleBecomesTheParagraphStyle()
+        {
+            WordDocument document = Import(".note {font-weight: bold; margin-left: 20pt}", "<p class=\"note\">x</p>");
+
+            IWParagraphStyle style = Paragraph(document.Body, 0).ParaStyle;
+            Assert.Equal("note", style.Name);
+            Assert.True(style.CharacterFormat.Bold);
+            Assert.Equal(20f, style.ParagraphFormat.LeftIndent);
+        }
+
+        [Fact]
+        public void ElementRuleLandsOnNormalWeb()
+        {
+            WordDocument document = Import("p {color: red; text-align: center}", "<p>x</p>");
+
+            IWParagraphStyle style = Paragraph(document.Body, 0).ParaStyle;
+            Assert.Equal("Normal (Web)", style.Name);
+            Assert.Equal(Color.Red.ToArgb(), style.CharacterFormat.TextColor.ToArgb());
+            Assert.Equal(HorizontalAlignment.Center, style.ParagraphFormat.HorizontalAlignment);
+        }
+
+        [Fact]
+        public void MoreSpecificSelectorWinsWhateverItsOrder()
+        {
+            WordDocument document = Import("#x {color: blue} span.a {color: red}", "<p><span id=\"x\" class=\"a\">x</span></p>");
+
+            Assert.Equal(Color.Blue.ToArgb(), TextRange(Paragraph(document.Body, 0), 0).CharacterFormat.TextColor.ToArgb());
+        }
+
+        [Fact]
+        public void ImportantValueWinsOverAnIdRule()
+        {
+            WordDocument document = Import("#x {color: blue} p {color: red !important}", "<p id=\"x\">x</p>");
+
+            Assert.Equal(Color.Red.ToArgb(), TextRange(Paragraph(document.Body, 0), 0).CharacterFormat.TextColor.ToArgb());
+        }
+
+        [Fact]
+        public void CompoundAndDescendantRulesReachOnlyTheirParagraphs()
+        {
+            WordDocument document = Import("p.big {font-size: 20pt} div .warn {color: red}",
+                "<p class=\"big\">a</p><p>b</p><div><p class=\"warn\">c</p></div><p class=\"warn\">d</p>");
+
+            Assert.Equal(20f, Paragraph(document.Body, 0).ParaStyle.CharacterFormat.FontSize);
+            Assert.Equal("Normal", Paragraph(document.Body, 1).ParaStyle.Name);
+            Assert.Equal(Color.Red.ToArgb(), Paragraph(document.Body, 2).ParaStyle.CharacterFormat.TextColor.ToArgb());
+            Assert.Equal("Normal", Paragraph(document.Body, 3).ParaStyle.Name);
+        }
+
+        [Fact]
+        public void ClassRuleOnSpanGivesItsTextACharacterStyle()
+        {
+            WordDocument document = Import(".hl {color: green}", "<p>a <span class=\"hl\">b</span> c</p>");
+
+            WParagraph paragraph = Paragraph(document.Body, 0);
+            Assert.Equal("a b c", paragraph.Text);
+            Assert.Null(TextRange(paragraph, 0).CharacterStyle);
+            Assert.Equal(Color.Green.ToArgb(), TextRange(paragraph, 1).CharacterStyle.CharacterFormat.TextColor.ToArgb());
+            Assert.Null(TextRange(paragraph, 2).CharacterStyle);
+        }
+
+        [Fact]
+        public void ElementRuleOnHeadingLandsOnItsStyle()
+        {
+            WordDocument document = Import("h1 {color: navy}", "<h1>t</h1><p>x</p>");
+
+            Assert.Equal("Heading 1", Paragraph(document.Body, 0).ParaStyle.Name);
+            Assert.Equal(Color.Navy.ToArgb(), Paragraph(document.Body, 0).ParaStyle.CharacterFormat.TextColor.ToArgb());
+            Assert.True(Paragraph(document.Body, 1).ParaStyle.CharacterFormat.TextColor.IsEmpty);
+        }
+
+        [Fact]
+        public void DivMarginIsAddedToTheParagraphIndent()
+        {
+            WordDocument document = Import(".box {margin-left: 30pt} .note {margin-left: 20pt}",
+                "<div class=\"box\"><p class=\"note\">x</p></div>");
+
+            Assert.Equal(50f, Paragraph(document.Body, 0).ParagraphFormat.LeftIndent);
+        }
+
+        [Fact]
+        public void SpacesAtLineStartAreDroppedAndRunsCollapsed()
+        {
+            WordDocument document = Import("", "\n  <p>  a \n b<br/>   c</p>\n  ");
+
+            Assert.Single(document.Body);
+            WParagraph paragraph = Paragraph(document.Body, 0);
+            Assert.Equal("a b", TextRange(paragraph, 0).Text);
+            Assert.Equal(EntityType.Break, paragraph.ChildEntities[1].EntityType);
+            Assert.Equal("c", TextRange(paragraph, 2).Text);
+        }
+
+        [Fact]
+        public void StyleSheetEdgeCases()
+        {
+            WordDocument document = Import("h1, p > b {color: red} p#x.y {color: red} .my-class {color: red} .normal {color: red} junk } .late {color: red}",
+                "<h1>t</h1><p id=\"x\" class=\"y\">x</p>");
+
+            Assert.True(Paragraph(document.Body, 0).ParaStyle.CharacterFormat.TextColor.IsEmpty);
+            Assert.True(TextRange(Paragraph(document.Body, 1), 0).CharacterFormat.TextColor.IsEmpty);
+            Assert.IsAssignableFrom<IWParagraphStyle>(document.Styles.FindByName("myclass"));
+            Assert.IsAssignableFrom<IWParagraphStyle>(document.Styles.FindByName("normal0"));
+            Assert.Null(document.Styles.FindByName("late"));
+        }
+
+        [Fact]
+        public void DeclarationsSkipWhatTheyCannotRead()
+        {
+            WordDocument document = Import(".a {font-size: 16px; colour: red; color: nonsense; margin-left: 1em; font-weight: bold}", "");
+
+            IWParagraphStyle style = (IWParagraphStyle)document.Styles.FindByName("a");
+            Assert.Equal(12f, style.CharacterFormat.FontSize);
+            Assert.True(style.CharacterFormat.TextColor.IsEmpty);
+            Assert.Equal(0f, style.ParagraphFormat.LeftIndent);
+            Assert.True(style.CharacterFormat.Bold);
+        }
+
+        [Fact]
+        public void MalformedXhtmlReachesTheCaller()
+        {
+            Assert.Throws<XmlException>(() => Import("", "<p>x</b>"));
+        }
+    }
+}

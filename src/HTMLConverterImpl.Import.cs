@@ -81,6 +81,16 @@ namespace Syncfusion.DocIO.DLS
                 case "div":
                     ParseDiv(node);
                     break;
+                case "table":
+                    ParseTable(node);
+                    break;
+                case "tr":
+                    ParseTableRow(node);
+                    break;
+                case "td":
+                case "th":
+                    ParseTableCell(node);
+                    break;
                 case "br":
                     if (m_currParagraph == null)
                         m_currParagraph = m_bodyItems.AddParagraph();
@@ -141,6 +151,46 @@ namespace Syncfusion.DocIO.DLS
             currDivFormat = outerDivFormat;
             m_bIsInDiv = isInDiv;
             m_currParagraph = null;
+        }
+
+        /// <summary>
+        /// Imports a table into the current body. Its rules go into its own format, and its text
+        /// properties to the text of its cells.
+        /// </summary>
+        private void ParseTable(HtmlNode node)
+        {
+            m_currParagraph = null;
+            WTable table = m_bodyItems.AddTable();
+            m_nestedTable.Push(table);
+            PushTextFormat(node, table.TableFormat, new SpanHelper(), null);
+            TraverseChildNodes(node);
+            m_styleStack.Pop();
+            m_nestedTable.Pop();
+        }
+
+        private void ParseTableRow(HtmlNode node)
+        {
+            WTableRow row = m_nestedTable.Peek().AddRow();
+            PushTextFormat(node, row.RowFormat, null, null);
+            TraverseChildNodes(node);
+            m_styleStack.Pop();
+        }
+
+        /// <summary>
+        /// Imports a cell of the current row. Its content goes into the cell's own body, and the
+        /// enclosing body is taken up again after it.
+        /// </summary>
+        private void ParseTableCell(HtmlNode node)
+        {
+            WTableCell cell = m_nestedTable.Peek().LastRow.AddCell();
+            PushTextFormat(node, null, null, cell.CellFormat);
+            m_nestedBodyItems.Push(m_bodyItems);
+            m_bodyItems = cell;
+            m_currParagraph = null;
+            TraverseChildNodes(node);
+            m_bodyItems = m_nestedBodyItems.Pop();
+            m_currParagraph = null;
+            m_styleStack.Pop();
         }
 
         /// <summary>

@@ -148,5 +148,33 @@ namespace DocumentLibrary.Tests
         {
             Assert.Throws<XmlException>(() => Import("", "<p>x</b>"));
         }
+
+        [Fact]
+        public void TableRulesReachTheirTableRowsAndCells()
+        {
+            WordDocument document = Import(
+                "table.grid {background-color: #eeeeee; width: 300pt} tr.head {height: 30px} td.num {background-color: yellow; vertical-align: middle; font-weight: bold}",
+                "<table class=\"grid\"><tr class=\"head\"><td>a</td><td class=\"num\">1</td></tr>" +
+                "<tr><td><table><tr><td>n</td></tr></table></td><td class=\"num\">2</td></tr></table><p>after</p>");
+
+            WTable table = (WTable)document.Body[0];
+            Assert.Equal(300f, table.TableFormat.Width);
+            Assert.Equal(0xEE, table.TableFormat.BackColor.R);
+            Assert.Equal(22.5f, table.Rows[0].RowFormat.Height);
+            Assert.Equal(0f, table.Rows[1].RowFormat.Height);
+            WTableCell plainCell = table.Rows[0].Cells[0];
+            WTableCell numCell = table.Rows[1].Cells[1];
+            Assert.True(plainCell.CellFormat.BackColor.IsEmpty);
+            Assert.False(TextRange(Paragraph(plainCell, 0), 0).CharacterFormat.Bold);
+            Assert.Equal(Color.Yellow.ToArgb(), numCell.CellFormat.BackColor.ToArgb());
+            Assert.Equal(VerticalAlignment.Middle, numCell.CellFormat.VerticalAlignment);
+            Assert.True(Paragraph(numCell, 0).IsInCell);
+            Assert.True(TextRange(Paragraph(numCell, 0), 0).CharacterFormat.Bold);
+            WTable nestedTable = (WTable)table.Rows[1].Cells[0][0];
+            Assert.Equal("n", Paragraph(nestedTable.Rows[0].Cells[0], 0).Text);
+            Assert.Equal(2, document.Body.Count);
+            Assert.Equal("after", Paragraph(document.Body, 1).Text);
+        }
+
     }
 }

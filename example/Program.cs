@@ -46,6 +46,9 @@ namespace Example
                 {
                     Console.WriteLine("{0}paragraph [{1}] {2} \"{3}\"", indent, paragraph.ParaStyle.Name,
                         Format(paragraph.ParagraphFormat.m_propertiesHash, s_paraFormatNames), paragraph.Text);
+                    WListFormat list = paragraph.ListFormat;
+                    if (list != null)
+                        Console.WriteLine("{0}  list {1} {2} level {3} start {4}", indent, list.ListNumber, list.ListType, list.ListLevelNumber, list.StartAt);
                     foreach (ParagraphItem paraItem in paragraph.ChildEntities)
                     {
                         WTextRange textRange = paraItem as WTextRange;

@@ -26,7 +26,7 @@ namespace Syncfusion.DocIO.DLS
         private Stack<float> m_listLeftIndentStack;
         private List<int> m_listLevelNo;
         private Dictionary<int, int> charFormatAndTextFormatMap;
-        private Stack<object> m_listStack;
+        private Stack<WListFormat> m_listStack;
         private Stack<object> m_lfoStack;
         private HtmlNode rootNode;
         private HtmlNode tableGrid;

@@ -6,6 +6,9 @@ namespace Syncfusion.DocIO.DLS
 {
     internal partial class HTMLConverterImpl
     {
+        // The left indent that each list level adds, in points.
+        private const float ListLevelIndent = 36f;
+
         #region Methods
 
         /// <summary>
@@ -71,6 +74,7 @@ namespace Syncfusion.DocIO.DLS
                 case "h4":
                 case "h5":
                 case "h6":
+                case "li":
                     ParseParagraph(node);
                     break;
                 case "span":
@@ -90,6 +94,10 @@ namespace Syncfusion.DocIO.DLS
                 case "td":
                 case "th":
                     ParseTableCell(node);
+                    break;
+                case "ol":
+                case "ul":
+                    ParseList(node);
                     break;
                 case "br":
                     if (m_currParagraph == null)
@@ -123,6 +131,11 @@ namespace Syncfusion.DocIO.DLS
             m_currParagraph = m_bodyItems.AddParagraph();
             if (HtmlConstants.IsHeadingTag(tagName))
                 m_currParagraph.ApplyStyle(BuiltinStyle.Heading1 + (tagName[1] - '1'), false);
+            else if (tagName == "li" && m_listStack != null && m_listStack.Count > 0)
+            {
+                m_currParagraph.ListFormat = m_listStack.Peek();
+                m_currParagraph.ParagraphFormat.LeftIndent = m_listLeftIndentStack.Peek();
+            }
             TextFormat textFormat = PushTextFormat(node, null, null, null);
             if (m_userStyle != null)
                 m_currParagraph.ApplyStyle(m_userStyle.Name);
@@ -191,6 +204,37 @@ namespace Syncfusion.DocIO.DLS
             m_bodyItems = m_nestedBodyItems.Pop();
             m_currParagraph = null;
             m_styleStack.Pop();
+        }
+
+        /// <summary>
+        /// Imports a numbered or bulleted list, one level deeper than the list that encloses it.
+        /// </summary>
+        private void ParseList(HtmlNode node)
+        {
+            if (m_listStack == null)
+                m_listStack = new Stack<WListFormat>();
+            m_currParagraph = null;
+            m_curListLevel = m_listLevelNo.Count;
+            m_listLevelNo.Add(m_curListLevel);
+            listCount++;
+            m_listLeftIndentStack.Push(ListLevelIndent * (m_curListLevel + 1));
+            WListFormat listFormat = new WListFormat();
+            listFormat.ListNumber = listCount;
+            listFormat.ListLevelNumber = m_curListLevel;
+            listFormat.ListType = node.HTMLTag.TagName == "ol" ? ListType.Numbered : ListType.Bulleted;
+            // A start written in roman numerals, as a list of type "i" shows them, is read as such.
+            string start = GetAttributeValue(node, "start");
+            int startAt = 1;
+            if (start != null && !int.TryParse(start, out startAt))
+                startAt = RomanToArabic(start);
+            listFormat.StartAt = startAt;
+            m_listStack.Push(listFormat);
+            TraverseChildNodes(node);
+            m_listStack.Pop();
+            m_listLeftIndentStack.Pop();
+            m_listLevelNo.RemoveAt(m_curListLevel);
+            m_curListLevel--;
+            m_currParagraph = null;
         }
 
         /// <summary>

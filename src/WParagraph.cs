@@ -62,6 +62,23 @@ namespace Syncfusion.DocIO.DLS
         }
     }
 
+    internal enum ListType
+    {
+        Numbered,
+        Bulleted
+    }
+
+    /// <summary>
+    /// Represents the list that a paragraph belongs to, at one level of that list.
+    /// </summary>
+    internal class WListFormat
+    {
+        internal int ListNumber { get; set; }
+        internal int ListLevelNumber { get; set; }
+        internal ListType ListType { get; set; }
+        internal int StartAt { get; set; }
+    }
+
     internal class WParagraph : TextBodyItem
     {
         private static readonly string[] s_builtinStyleNames = new string[]
@@ -90,6 +107,8 @@ namespace Syncfusion.DocIO.DLS
         {
             get { return m_paraFormat; }
         }
+
+        internal WListFormat ListFormat { get; set; }
 
         internal IWParagraphStyle ParaStyle
         {

@@ -176,5 +176,21 @@ namespace DocumentLibrary.Tests
             Assert.Equal("after", Paragraph(document.Body, 1).Text);
         }
 
+        [Fact]
+        public void ListsCarryTheirListLevelIndentAndStart()
+        {
+            WordDocument document = Import("", "<ol start=\"iv\"><li>a</li><li>b<ul><li>c</li></ul></li></ol><ol start=\"3\"><li>d</li></ol>");
+
+            WListFormat first = Paragraph(document.Body, 0).ListFormat;
+            Assert.Same(first, Paragraph(document.Body, 1).ListFormat);
+            Assert.Equal(ListType.Numbered, first.ListType);
+            Assert.Equal(0, first.ListLevelNumber);
+            Assert.Equal(4, first.StartAt);
+            WParagraph nested = Paragraph(document.Body, 2);
+            Assert.Equal(ListType.Bulleted, nested.ListFormat.ListType);
+            Assert.Equal(1, nested.ListFormat.ListLevelNumber);
+            Assert.True(nested.ParagraphFormat.LeftIndent > Paragraph(document.Body, 0).ParagraphFormat.LeftIndent);
+            Assert.Equal(3, Paragraph(document.Body, 3).ListFormat.StartAt);
+        }
     }
 }

@@ -132,6 +132,7 @@ namespace Syncfusion.DocIO.DLS
         /// </summary>
         private object ParseCSSPropertyValue(string name, string value, out CSSStyleItem.TextFormatKey key)
         {
+            // The key of an unknown property is not read, as its value is null.
             key = CSSStyleItem.TextFormatKey.FontSize;
             switch (name)
             {
@@ -142,6 +143,7 @@ namespace Syncfusion.DocIO.DLS
                     key = CSSStyleItem.TextFormatKey.BackgroundColor;
                     return ParseCSSColor(value);
                 case "font-size":
+                    key = CSSStyleItem.TextFormatKey.FontSize;
                     return ParseCSSLength(value);
                 case "font-family":
                     // Only the first family of the list is kept, without its quotes.

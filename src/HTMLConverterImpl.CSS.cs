@@ -45,6 +45,25 @@ namespace Syncfusion.DocIO.DLS
         private IWParagraphStyle m_userStyle;
         private IWCharacterStyle m_userCharacterStyle;
         private bool m_bIsInDiv;
+        // The supported css properties by name.
+        private static readonly Dictionary<string, CSSStyleItem.TextFormatKey> s_cssPropertyKeys = new Dictionary<string, CSSStyleItem.TextFormatKey>()
+        {
+            { "color", CSSStyleItem.TextFormatKey.FontColor },
+            { "background-color", CSSStyleItem.TextFormatKey.BackgroundColor },
+            { "font-size", CSSStyleItem.TextFormatKey.FontSize },
+            { "font-family", CSSStyleItem.TextFormatKey.FontFamily },
+            { "font-weight", CSSStyleItem.TextFormatKey.Bold },
+            { "font-style", CSSStyleItem.TextFormatKey.Italic },
+            { "text-decoration", CSSStyleItem.TextFormatKey.Underline },
+            { "text-align", CSSStyleItem.TextFormatKey.TextAlign },
+            { "vertical-align", CSSStyleItem.TextFormatKey.VerticalAlign },
+            { "margin-left", CSSStyleItem.TextFormatKey.MarginLeft },
+            { "margin-right", CSSStyleItem.TextFormatKey.MarginRight },
+            { "margin-top", CSSStyleItem.TextFormatKey.MarginTop },
+            { "margin-bottom", CSSStyleItem.TextFormatKey.MarginBottom },
+            { "width", CSSStyleItem.TextFormatKey.Width },
+            { "height", CSSStyleItem.TextFormatKey.Height }
+        };
 
         #endregion
 
@@ -132,58 +151,29 @@ namespace Syncfusion.DocIO.DLS
         /// </summary>
         private object ParseCSSPropertyValue(string name, string value, out CSSStyleItem.TextFormatKey key)
         {
-            // The key of an unknown property is not read, as its value is null.
-            key = CSSStyleItem.TextFormatKey.FontSize;
-            switch (name)
+            if (!s_cssPropertyKeys.TryGetValue(name, out key))
+                return null;
+            switch (key)
             {
-                case "color":
-                    key = CSSStyleItem.TextFormatKey.FontColor;
+                case CSSStyleItem.TextFormatKey.FontColor:
+                case CSSStyleItem.TextFormatKey.BackgroundColor:
                     return ParseCSSColor(value);
-                case "background-color":
-                    key = CSSStyleItem.TextFormatKey.BackgroundColor;
-                    return ParseCSSColor(value);
-                case "font-size":
-                    key = CSSStyleItem.TextFormatKey.FontSize;
-                    return ParseCSSLength(value);
-                case "font-family":
+                case CSSStyleItem.TextFormatKey.FontFamily:
                     // Only the first family of the list is kept, without its quotes.
-                    key = CSSStyleItem.TextFormatKey.FontFamily;
                     return value.Split(',')[0].Trim('\'', '"', ' ');
-                case "font-weight":
-                    key = CSSStyleItem.TextFormatKey.Bold;
+                case CSSStyleItem.TextFormatKey.Bold:
                     return ParseCSSKeyword(value, "bold", "normal");
-                case "font-style":
-                    key = CSSStyleItem.TextFormatKey.Italic;
+                case CSSStyleItem.TextFormatKey.Italic:
                     return ParseCSSKeyword(value, "italic", "normal");
-                case "text-decoration":
-                    key = CSSStyleItem.TextFormatKey.Underline;
+                case CSSStyleItem.TextFormatKey.Underline:
                     return ParseCSSKeyword(value, "underline", "none");
-                case "text-align":
-                    key = CSSStyleItem.TextFormatKey.TextAlign;
+                case CSSStyleItem.TextFormatKey.TextAlign:
                     return ParseCSSEnum<HorizontalAlignment>(value);
-                case "vertical-align":
-                    key = CSSStyleItem.TextFormatKey.VerticalAlign;
+                case CSSStyleItem.TextFormatKey.VerticalAlign:
                     return ParseCSSEnum<VerticalAlignment>(value);
-                case "margin-left":
-                    key = CSSStyleItem.TextFormatKey.MarginLeft;
-                    return ParseCSSLength(value);
-                case "margin-right":
-                    key = CSSStyleItem.TextFormatKey.MarginRight;
-                    return ParseCSSLength(value);
-                case "margin-top":
-                    key = CSSStyleItem.TextFormatKey.MarginTop;
-                    return ParseCSSLength(value);
-                case "margin-bottom":
-                    key = CSSStyleItem.TextFormatKey.MarginBottom;
-                    return ParseCSSLength(value);
-                case "width":
-                    key = CSSStyleItem.TextFormatKey.Width;
-                    return ParseCSSLength(value);
-                case "height":
-                    key = CSSStyleItem.TextFormatKey.Height;
+                default:
                     return ParseCSSLength(value);
             }
-            return null;
         }
 
         /// <summary>

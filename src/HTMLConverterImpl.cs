@@ -1151,7 +1151,7 @@ namespace Syncfusion.DocIO.DLS
             string[] classArray = className.Split('.');
             string cssClass = classArray[classArray.Length - 1];
             cssClass = RemoveForbiddenChars(cssClass);
-            IStyle style = (IWParagraphStyle)doc.Styles.FindByName(cssClass);
+            IStyle style = doc.Styles.FindByName(cssClass);
             if (style == null)
             {
                 style = doc.AddParagraphStyle(cssClass);

@@ -73,6 +73,11 @@ namespace DocumentLibrary.Tests
             Assert.Equal("Normal", Paragraph(document.Body, 1).ParaStyle.Name);
             Assert.Equal(Color.Red.ToArgb(), Paragraph(document.Body, 2).ParaStyle.CharacterFormat.TextColor.ToArgb());
             Assert.Equal("Normal", Paragraph(document.Body, 3).ParaStyle.Name);
+
+            // A character style of the class's name, made for an earlier span, is not the paragraph's.
+            document = Import("span.warn {font-weight: bold} div .warn {color: red}", "<p><span class=\"warn\">s</span></p><div><p class=\"warn\">c</p></div>");
+
+            Assert.Equal(Color.Red.ToArgb(), Paragraph(document.Body, 1).ParaStyle.CharacterFormat.TextColor.ToArgb());
         }
 
         [Fact]

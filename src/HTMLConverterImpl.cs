@@ -776,9 +776,10 @@ namespace Syncfusion.DocIO.DLS
         private string ExtractClassName(string attribute)
         {
             // IndexOf returns -1 when there is no '.', so start is 0 and the result is empty.
+            // A '.' at the end, as in "p.", gives an empty result too.
             // Example: "p.note-x" gives "note-x".
             int start = attribute.IndexOf('.') + 1;
-            if (start == 0)
+            if (start == 0 || start == attribute.Length)
                 return string.Empty;
 
             // The character just after the '.' is taken whatever it is. Scanning then goes on

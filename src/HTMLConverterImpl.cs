@@ -80,13 +80,13 @@ namespace Syncfusion.DocIO.DLS
             this.charFormatAndTextFormatMap = new Dictionary<int, int>()
             {
             //htmlFlag,styleFlag
-            { 2,1},
-            { 3,0},
-            { 1,6},
-            { 4,2},
-            {7,3},
-            { 6,5},
-            {5,4},
+            { (int)CSSStyleItem.TextFormatKey.Bold, WCharacterFormat.BoldKey },
+            { (int)CSSStyleItem.TextFormatKey.Italic, WCharacterFormat.ItalicKey },
+            { (int)CSSStyleItem.TextFormatKey.FontSize, WCharacterFormat.FontSizeKey },
+            { (int)CSSStyleItem.TextFormatKey.Underline, WCharacterFormat.UnderlineKey },
+            { (int)CSSStyleItem.TextFormatKey.BackgroundColor, WCharacterFormat.TextBackgroundColorKey },
+            { (int)CSSStyleItem.TextFormatKey.FontColor, WCharacterFormat.TextColorKey },
+            { (int)CSSStyleItem.TextFormatKey.FontFamily, WCharacterFormat.FontNameKey },
             { 10,16},
 {58,31},
 {9,7},

@@ -535,8 +535,7 @@ namespace Syncfusion.DocIO.DLS
                 return;
             if (!istextFormat)
             {
-                // The single '|' is a non-short-circuit OR. Here it gives the same result as '||'.
-                if (styleItem.DocumentStyleName.Count > 0 | hasImportant || (styleItem.StyleName.Contains(".") && styleItem.StyleType == CSSStyleItem.CssStyleType.CompoundSelector && m_currParagraph != null))
+                if (styleItem.DocumentStyleName.Count > 0 || hasImportant || (styleItem.StyleName.Contains(".") && styleItem.StyleType == CSSStyleItem.CssStyleType.CompoundSelector && m_currParagraph != null))
                 {
 					if (!isImportantSelector)
                     {
@@ -544,8 +543,6 @@ namespace Syncfusion.DocIO.DLS
                         {
                             if (styleItem.DocumentStyleName.Count > 0)
                             {
-                                string className = GetAttributeValue(htmlNode, "class");
-
                                 foreach (KeyValuePair<string, string> keyValue in styleItem.DocumentStyleName)
                                 {
                                     IWParagraphStyle paraStyle = (IWParagraphStyle)m_bodyItems.Document.Styles.FindByName(keyValue.Value);
@@ -588,7 +585,7 @@ namespace Syncfusion.DocIO.DLS
                             }
                             else
                             {
-                                string className = GetAttributeValue(htmlNode, "class");
+                                string className;
                                 if (styleItem.StyleType == CSSStyleItem.CssStyleType.ClassSelector)
                                 {
                                     className = styleItem.StyleName;
@@ -624,8 +621,6 @@ namespace Syncfusion.DocIO.DLS
                             if (styleItem.StyleType == CSSStyleItem.CssStyleType.ClassSelector
                                 || styleItem.StyleType == CSSStyleItem.CssStyleType.CompoundSelector)
                             {
-                                string className = GetAttributeValue(htmlNode, "class");
-
                                 if (styleItem.DocumentStyleName.Count > 0)
                                 {
                                     foreach (KeyValuePair<string, string> keyValue in styleItem.DocumentStyleName)
@@ -653,7 +648,7 @@ namespace Syncfusion.DocIO.DLS
                                 }
                                 else
                                 {
-                                    string styleName = GetAttributeValue(htmlNode, "class");
+                                    string styleName;
                                     if (styleItem.StyleType == CSSStyleItem.CssStyleType.ClassSelector)
                                     {
                                         styleName = styleItem.StyleName;
@@ -858,7 +853,7 @@ namespace Syncfusion.DocIO.DLS
                                 // Style names match here without regard to case, while FindByName
                                 // above did not find one. A "0" is added so the new style does not
                                 // collide with, for example, a character style of the same name.
-                                if (string.Equals(((Style)item).Name, paraStyleName, StringComparison.OrdinalIgnoreCase))
+                                if (string.Equals(item.Name, paraStyleName, StringComparison.OrdinalIgnoreCase))
                                 {
                                     paraStyleName = paraStyleName + "0";
                                     break;
@@ -1054,7 +1049,7 @@ namespace Syncfusion.DocIO.DLS
                 {
                     if (htmlNode.HTMLTag.Attributes.ContainsKey("class"))
                     {
-                        string attributeValueStr = htmlNode.HTMLTag.Attributes["class"].ToString();
+                        string attributeValueStr = htmlNode.HTMLTag.Attributes["class"];
                         if (attributeValueStr != null && attributeValueStr.Contains(" "))
                         {
                             // Each class name in the attribute is tested on its own, so one

@@ -24,7 +24,7 @@ namespace Syncfusion.DocIO.DLS
         /// <summary>
         /// Copies the values set on the other format over this format's own.
         /// </summary>
-        internal void UpdateProprtiesHashValues(FormatBase format)
+        internal void UpdatePropertiesHashValues(FormatBase format)
         {
             foreach (KeyValuePair<int, object> property in format.m_propertiesHash)
             {

@@ -454,17 +454,17 @@ namespace Syncfusion.DocIO.DLS
             if (cssStyleItems == null)
                 return;
 
-            string dscendentClassToApply = null;
+            string descendentClassToApply = null;
             bool hasImportant = false;
 			//* For important style, should check if there are any important properties in matching CSS items
             foreach (CSSStyleItem styleItem in cssStyleItems)
             {
-                if (dscendentClassToApply == null && styleItem.StyleType == CSSStyleItem.CssStyleType.ClassSelector)
-                    dscendentClassToApply = styleItem.StyleName;
+                if (descendentClassToApply == null && styleItem.StyleType == CSSStyleItem.CssStyleType.ClassSelector)
+                    descendentClassToApply = styleItem.StyleName;
 
                 if (!hasImportant && styleItem.ImportantPropertiesHash.Count != 0)
                     hasImportant = true;
-                if (dscendentClassToApply != null && hasImportant)
+                if (descendentClassToApply != null && hasImportant)
                     break;
             }
 
@@ -478,19 +478,19 @@ namespace Syncfusion.DocIO.DLS
                 // Once a plain class selector has itself been applied, it no longer names the
                 // descendant styles that follow it.
                 if (styleItem.StyleType == CSSStyleItem.CssStyleType.ClassSelector)
-                    dscendentClassToApply = null;
+                    descendentClassToApply = null;
                 if (styleItem != null)
                 {
-                    bool istextFormat = false;
+                    bool isTextFormat = false;
                     // Only the last, most specific item can be a compound class selector that is
                     // already backed by a paragraph style. That case is then applied as text
                     // formatting.
                     if (count == cssStyleItems.Count && styleItem.StyleType == CSSStyleItem.CssStyleType.CompoundSelector &&
                        styleItem.StyleName.Contains(".") && m_bodyItems.Document.Styles.FindByName(ExtractClassName(styleItem.StyleName)) is IWParagraphStyle)
                     {
-                        istextFormat = true;
+                        isTextFormat = true;
                     }
-                    this.ApplyCssStyleItemToFormats(htmlNode, textFormat, styleItem, rowFormat, spanHelper, cellFormat, false, hasImportant, istextFormat, dscendentClassToApply, ref isDescendentStyleCreate);
+                    this.ApplyCssStyleItemToFormats(htmlNode, textFormat, styleItem, rowFormat, spanHelper, cellFormat, false, hasImportant, isTextFormat, descendentClassToApply, ref isDescendentStyleCreate);
                 }
             }
 
@@ -524,7 +524,7 @@ namespace Syncfusion.DocIO.DLS
             ApplyTopAndBottomMargin(node, paraFormat.BeforeSpacing, false);
         }
 
-        private void ApplyCssStyleItemToFormats(HtmlNode htmlNode, TextFormat textFormat, CSSStyleItem styleItem, RowFormat rowFormat, SpanHelper spanHelper, CellFormat cellFormat, bool isImportantSelector, bool hasImportant, bool istextFormat, string classSelectorName, ref bool isDescendentStyleCreate)
+        private void ApplyCssStyleItemToFormats(HtmlNode htmlNode, TextFormat textFormat, CSSStyleItem styleItem, RowFormat rowFormat, SpanHelper spanHelper, CellFormat cellFormat, bool isImportantSelector, bool hasImportant, bool isTextFormat, string classSelectorName, ref bool isDescendentStyleCreate)
         {
             if (styleItem == null)
                 return;
@@ -533,7 +533,7 @@ namespace Syncfusion.DocIO.DLS
 			// style.
 			if (htmlNode.HTMLTag.TagName == "p" && styleItem.StyleType == CSSStyleItem.CssStyleType.ElementSelector && !isImportantSelector)
                 return;
-            if (!istextFormat)
+            if (!isTextFormat)
             {
                 if (styleItem.DocumentStyleName.Count > 0 || hasImportant || (styleItem.StyleName.Contains(".") && styleItem.StyleType == CSSStyleItem.CssStyleType.CompoundSelector && m_currParagraph != null))
                 {
@@ -572,8 +572,8 @@ namespace Syncfusion.DocIO.DLS
                                     // only once.
                                     if (isDescendentStyleCreate)
                                     {
-                                        m_userStyle.ParagraphFormat.UpdateProprtiesHashValues(paraStyle.ParagraphFormat);
-                                        m_userStyle.CharacterFormat.UpdateProprtiesHashValues(paraStyle.CharacterFormat);
+                                        m_userStyle.ParagraphFormat.UpdatePropertiesHashValues(paraStyle.ParagraphFormat);
+                                        m_userStyle.CharacterFormat.UpdatePropertiesHashValues(paraStyle.CharacterFormat);
                                         isDescendentStyleCreate = false;
                                     }
                                     else
@@ -894,7 +894,7 @@ namespace Syncfusion.DocIO.DLS
             //Return, if there are no CSS Styles in document.
             if (this.CSSStyle == null || this.CSSStyle.StyleCollection.Count == 0)
                 return null;
-            List<CSSStyleItem> mathcedStyleItems = new List<CSSStyleItem>();
+            List<CSSStyleItem> matchedStyleItems = new List<CSSStyleItem>();
             
             foreach (string selectorTypeName in this.SelectorTypeNames)
             {
@@ -937,7 +937,7 @@ namespace Syncfusion.DocIO.DLS
                                 styleItem.DocumentStyleName.Add(styleItem.StyleName, attribute);
                             }
 
-                            mathcedStyleItems.Add(styleItem);
+                            matchedStyleItems.Add(styleItem);
                             // The item is set to null after it is added, so the shared add at the
                             // end of the loop does not add it a second time.
                             styleItem = null;
@@ -950,7 +950,7 @@ namespace Syncfusion.DocIO.DLS
                     List<CSSStyleItem> lstStyleItem = FindMatchingComplexSelector(htmlNode, selectorTypeName);
                     if (lstStyleItem.Count > 0)
                     {
-                        mathcedStyleItems.AddRange(lstStyleItem);
+                        matchedStyleItems.AddRange(lstStyleItem);
                     }
                 }
                 else if (String.Compare(selectorTypeName, "element", StringComparison.Ordinal) == 0)
@@ -989,15 +989,15 @@ namespace Syncfusion.DocIO.DLS
                 }
                 if (styleItem != null)
                     //Add the matched Style to List collection.
-                    mathcedStyleItems.Add(styleItem);
+                    matchedStyleItems.Add(styleItem);
             }
             
-            if (mathcedStyleItems.Count == 0)
+            if (matchedStyleItems.Count == 0)
                 return null;
 
             //Based on specificity sort the matched Style collection.
-            mathcedStyleItems.Sort(new Comparison<CSSStyleItem>(CompareByCssSpecificity));
-            return mathcedStyleItems;
+            matchedStyleItems.Sort(new Comparison<CSSStyleItem>(CompareByCssSpecificity));
+            return matchedStyleItems;
         }
 
         /// <summary>
@@ -1109,18 +1109,18 @@ namespace Syncfusion.DocIO.DLS
         }
 
 
-        private bool AreSelectorHierarchiesEqual(string[] firstStyleItem, string[] secondStyleItem)
+        private bool AreSelectorHierarchiesEqual(string[] firstHierarchy, string[] secondHierarchy)
         {
-            if (firstStyleItem.Length != secondStyleItem.Length)
+            if (firstHierarchy.Length != secondHierarchy.Length)
             {
                 return false;
             }
             // The loop stops before the last entry, so two hierarchies count as equal when they
             // have the same length and differ only in their last selector part. Parts are compared
             // without regard to case.
-            for (int i = 0; i < firstStyleItem.Length - 1; i++)
+            for (int i = 0; i < firstHierarchy.Length - 1; i++)
             {
-                if (!firstStyleItem[i].Equals(secondStyleItem[i], StringComparison.OrdinalIgnoreCase))
+                if (!firstHierarchy[i].Equals(secondHierarchy[i], StringComparison.OrdinalIgnoreCase))
                 {
                     return false;
                 }

@@ -930,9 +930,9 @@ namespace Syncfusion.DocIO.DLS
                             }
                             else if (this.m_userStyle == null && htmlNode.HTMLTag.TagName=="p")
                             {
-                                // The style is named after the whole class attribute. Each later
-                                // match then adds the same key to DocumentStyleName again, which
-                                // throws on a duplicate.
+                                // The style is named after the whole class attribute. It is
+                                // recorded in DocumentStyleName, so later matches take the branch
+                                // above and reuse it.
                                 m_userStyle = m_bodyItems.Document.AddParagraphStyle(attribute);
                                 styleItem.DocumentStyleName.Add(styleItem.StyleName, attribute);
                             }
